@@ -37,8 +37,8 @@ namespace Phone
                     var page = app.RootFrame.Content as PhoneApplicationPage;
                     if (command[0] == "tap" && command.Length == 2 && page?.FindName(command[1]) is ButtonBase button)
                         Emulator.Tap(button);
-                    else if (command[0] == "wait" && command.Length == 2)
-                        Emulator.Wait(TimeSpan.FromSeconds(double.Parse(command[1], CultureInfo.InvariantCulture)));
+                    else if (command[0] == "wait" && command.Length == 2 && double.TryParse(command[1], CultureInfo.InvariantCulture, out double seconds))
+                        Emulator.Wait(TimeSpan.FromSeconds(seconds));
                     else if (command[0] == "tile" && command.Length == 2 && int.TryParse(command[1], out int n) && n >= 1 && n <= tiles.Count)
                         app = Start(tiles[n - 1].NavigationUri.OriginalString);
                     else if (command[0] == "back")
