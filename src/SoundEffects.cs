@@ -14,7 +14,10 @@ namespace Kalambury
         {
             
             StreamResourceInfo sri = Application.GetResourceStream(new Uri("Sounds/end.wav", UriKind.Relative));
-            end = SoundEffect.FromStream(sri.Stream);
+            using (sri.Stream)
+            {
+                end = SoundEffect.FromStream(sri.Stream);
+            }
             // XNA audio under Silverlight needs FrameworkDispatcher.Update called regularly, so
             // here it runs on every rendered frame.
             CompositionTarget.Rendering += (sender, e) =>
